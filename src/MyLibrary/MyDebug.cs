@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+namespace MyLibrary{
+	/// <summary>
+	/// Empty placeholder type in the shared namespace.
+	/// </summary>
+	public class MyDebug : MonoBehaviour {
+
+	}
+}
