@@ -158,16 +158,16 @@ public static class Example {
 	static void storyParts (GameObject go) {
 		GameObject goImg1 = add(add(go, "Images"), "Img1");
 		goImg1.AddComponent<UISprite>();
-		goImg1.AddComponent<TweenAlpha>();
+		goImg1.AddComponent<TweenAlpha>().enabled = false;
 		GameObject goText = add(go, "TextLabel");
 		goText.AddComponent<UILabel>();
-		goText.AddComponent<TweenAlpha>();
-		goText.AddComponent<TweenScale>();
+		goText.AddComponent<TweenAlpha>().enabled = false;
+		goText.AddComponent<TweenScale>().enabled = false;
 		GameObject goNext = btn(add(go, "NextBtn"), MyDataType.EnumBtnTarget.Parrent, "nextText").gameObject;
 		goNext.AddComponent<UISprite>().spriteName = "button_next";
 		goNext.AddComponent<BoxCollider>();
-		goNext.AddComponent<TweenScale>();
-		goNext.AddComponent<TweenAlpha>();
+		goNext.AddComponent<TweenScale>().enabled = false;
+		goNext.AddComponent<TweenAlpha>().enabled = false;
 	}
 
 	static GameObject prefab (string strName) {

@@ -12,7 +12,7 @@ public class SocialTests {
 		Assert.NotNull(GameObject.Find("AllNoneActive"));
 		Assert.Null(GameObject.Find("PopUpSocial"));
 		Play.Do("wait 0.5");
-		Assert.NotNull(GameObject.Find("PopUpSocial"));
+		Assert.Equal("Panel4", GameObject.Find("PopUpSocial").transform.parent.name);
 		Assert.NotNull(GameObject.Find("PopUpBgBlack"));
 		Assert.False(AdsManager.instance.bIconShown);
 

@@ -119,9 +119,16 @@ public class StoryTests {
 			Assert.NotNull(GameObject.Find("StoryED3BGM"));
 			Assert.Equal(bGallery, null != GameObject.Find("CancelBtn"));
 
-			for(int i = 1; i <= 15; i++){
+			Play.Do("tap NextBtn");
+			Assert.True(GameObject.Find("NextBtn").GetComponent<TweenScale>().enabled);
+			Assert.True(GameObject.Find("TextLabel").GetComponent<TweenAlpha>().enabled);
+			Assert.False(GameObject.Find("Img1").GetComponent<TweenAlpha>().enabled);
+			for(int i = 2; i <= 15; i++){
 				Play.Do("tap NextBtn");
-				if(6 == i) Assert.Equal("6", Play.Sprite("Img1"));
+				if(6 == i){
+					Assert.True(GameObject.Find("Img1").GetComponent<TweenAlpha>().enabled);
+					Assert.Equal("6", Play.Sprite("Img1"));
+				}
 				if(13 == i) Assert.Equal("10", Play.Sprite("Img1"));
 			}
 			Assert.Equal("大叔温柔地抚摸着\n匹诺曹的头", Play.Text("TextLabel"));
