@@ -194,6 +194,8 @@ public static class Example {
 
 		string[] strArr = strLine.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
 		if(0 == strArr.Length) return;
+		int iWords = Array.IndexOf(new string[]{"show", "pause", "resume"}, strArr[0]) < 0 ? ("send" == strArr[0] ? 3 : 2) : 1;
+		if(strArr.Length < iWords) throw new Exception("too few words: " + strLine);
 		GameObject goTarget = 1 < strArr.Length ? GameObject.Find(strArr[1]) : null;
 
 		switch(strArr[0]){
