@@ -58,7 +58,8 @@ public static class Example {
 		goLvUpLabel.AddComponent<TypewriterEffect>();
 		goLvUpText.AddComponent<TextChange>().uilObj = goLvUpLabel.AddComponent<UILabel>();
 
-		// SocialMng comes before GameMng: its Start finds the social button that GameMng's Start needs.
+		// SocialMng comes before GameMng, as a script order would put it: GameMng's Start calls into
+		// SocialMng, whose own Start must have run.
 		GameObject goManager = add(null, "Manager");
 		goManager.tag = "Manager";
 		goManager.AddComponent<PPMng>();
