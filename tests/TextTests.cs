@@ -17,6 +17,10 @@ public class TextTests {
 		Assert.Equal("x@y", grid[1, 1]);
 		Assert.Equal("row", grid[2, 1]);
 		Assert.Null(grid[3, 0]);
+		// A later row may be wider than the first, and the last row needs no newline.
+		grid = MyCSVLoad.CSVLoad(new TextAsset { text = "a,b\nc,d,e\nf,g" });
+		Assert.Equal("e", grid[1, 2]);
+		Assert.Equal("g", grid[2, 1]);
 
 		Assert.Equal("x\ny", MyCSVLoad._TextReplacement("x@y"));
 		Assert.Equal("", MyCSVLoad._TextReplacement(null));

@@ -23,20 +23,19 @@ namespace MyLibrary_CSVLoad{
 			// Split on '\n' only; any '\r' at the end of a line is left to SplitCsvLine.
 			string[] lines = csvText.Split("\n"[0]);    // 改行文字で区切る
 
-			// 列数を求める（先頭行から）
+			// 列数を求める（全行から）
 			int cols = 0;
-			// The column count comes from the first line alone; a later line with more cells would
-			// overflow the array.
-			if (0 < lines.Length)
+			// The column count is the most cells on any line.
+			for (int j = 0; j < lines.Length; j++)
 			{
-				string[] firstValues = SplitCsvLine(lines[0]);
-				cols = Mathf.Max(cols, firstValues.Length);
+				string[] lineValues = SplitCsvLine(lines[j]);
+				cols = Mathf.Max(cols, lineValues.Length);
 			}
 			
 			// 全桁文字列配列宣言
 			string[,] grid = new string[lines.Length + 1, cols];
 
-			for (int j = 0; j < lines.Length - 1; j++)
+			for (int j = 0; j < lines.Length; j++)
 			{
 				// セルで区切る
 				string[] values = SplitCsvLine(lines[j]);
