@@ -10,7 +10,7 @@ public class SocialMng : MonoBehaviour {
 	
 	// 次のボーナスまでの間隔（時間）
 	public long		lBonusTimeInterval	= 3;
-	private float	fBonusStartTime;
+	private float	fBonusRemainTime;
 	private float	fBonusInitTime		= 17;
 	
 	// 残り25秒  残り13秒の様に減っていく
@@ -57,13 +57,13 @@ public class SocialMng : MonoBehaviour {
 	public void nextBonusTimeDisplay () {
 		string sMsg;
 		long lSerializGetBin;
-		DateTime dataData;
+		DateTime endDataTime;
 		
 		// The stored value is in seconds, so it is scaled back to ticks before being turned into a
 		// date.
 		lSerializGetBin	= Convert.ToInt64(PlayerPrefs.GetString("BonusEndTime"))*10000000;
-		dataData			= System.DateTime.FromBinary(lSerializGetBin);
-		sMsg				= dataData.ToString("yyyy/MM/dd HH:mm");
+		endDataTime			= System.DateTime.FromBinary(lSerializGetBin);
+		sMsg				= endDataTime.ToString("yyyy/MM/dd HH:mm");
 		
 		GameObject.Find("NextTime").GetComponent<UILabel>().text = sMsg;
 	}
@@ -76,7 +76,7 @@ public class SocialMng : MonoBehaviour {
 		closeSocialWindow();
 		
 		//ボーナス画面遷移スタート時は必ず残り時間を初期化
-		if (fBonusStartTime == fBonusInitTime) {
+		if (fBonusRemainTime == fBonusInitTime) {
 			nextBonusTimeSet();
 		}
 		
@@ -95,13 +95,13 @@ public class SocialMng : MonoBehaviour {
 			remainBonusTime();
 			
 			// ０になったら
-			if(fBonusStartTime <= 0) {
+			if(fBonusRemainTime <= 0) {
 				
 				// フィーバーストップ
 				gcGm.bFoodFeaverFlg = false;
 				// Back to 17 so that the next bonusTimeStart counts as fresh and sets a new
 				// cooldown.
-				fBonusStartTime = fBonusInitTime;
+				fBonusRemainTime = fBonusInitTime;
 				
 				// 復帰用のPrefsの残り時間値を初期化
 				PlayerPrefs.SetFloat("BonusRemainTime",0);
@@ -127,11 +127,11 @@ public class SocialMng : MonoBehaviour {
 	// 残りボーナス時間をカウントさせる
 	public void remainBonusTime () {
 		if ( gcGm.bFoodFeaverFlg) {
-			fBonusStartTime 		=fBonusStartTime -Time.deltaTime;
-			// iBonusRemainSeconds gets the whole minutes left and iBonusRemainMinutes the leftover
-			// seconds. For example, 75.5 s gives 1 and 15, and 17 s gives 0 and 17.
-			iBonusRemainSeconds	=(int)(fBonusStartTime / 60);
-			iBonusRemainMinutes	= (int)fBonusStartTime - iBonusRemainSeconds*60;
+			fBonusRemainTime 		=fBonusRemainTime -Time.deltaTime;
+			// The whole minutes left and the leftover seconds: 75.5 s gives 1 and 15, and 17 s gives
+			// 0 and 17.
+			iBonusRemainMinutes	=(int)(fBonusRemainTime / 60);
+			iBonusRemainSeconds	= (int)fBonusRemainTime - iBonusRemainMinutes*60;
 		}
 	}
 	
@@ -139,8 +139,8 @@ public class SocialMng : MonoBehaviour {
 	public void GPMNGPause () {
 		// Only a bonus in progress is saved. At the initial value or at exactly 0, the last saved
 		// remaining time stays as it was.
-		if( fBonusStartTime != fBonusInitTime && fBonusStartTime != 0) {
-			PlayerPrefs.SetFloat("BonusRemainTime",fBonusStartTime);
+		if( fBonusRemainTime != fBonusInitTime && fBonusRemainTime != 0) {
+			PlayerPrefs.SetFloat("BonusRemainTime",fBonusRemainTime);
 		}
 	}
 	
@@ -154,7 +154,7 @@ public class SocialMng : MonoBehaviour {
 			gcGm.bFoodFeaverFlg = true;
 			
 			// ボーナスの残り時間を取得
-			fBonusStartTime       = PlayerPrefs.GetFloat("BonusRemainTime");
+			fBonusRemainTime      = PlayerPrefs.GetFloat("BonusRemainTime");
 			
 			// PreからきたフラグをOFF
 			gameObject.GetComponent<PPMng>().setPreBonusFlg(false);
@@ -173,7 +173,7 @@ public class SocialMng : MonoBehaviour {
 		else if(PlayerPrefs.GetInt("PreBonusFlg") == 1)
 		{
 			// PrefからボーナスフラグがＯＮの時に、BSボタンから飛んできたら変更
-			fBonusStartTime       = fBonusInitTime;
+			fBonusRemainTime      = fBonusInitTime;
 			
 			// PreからきたフラグをOFF
 			gameObject.GetComponent<PPMng>().setPreBonusFlg(false);
@@ -194,7 +194,7 @@ public class SocialMng : MonoBehaviour {
 			gcGm.bFoodFeaverFlg     = false;
 			// With nothing to restore, the bonus is cleared so bonusTimeStart later sees a fresh
 			// start.
-			fBonusStartTime         = fBonusInitTime; 
+			fBonusRemainTime        = fBonusInitTime; 
 		
 			// PreからきたフラグをOFF
 			gameObject.GetComponent<PPMng>().setPreBonusFlg(false);
@@ -357,10 +357,10 @@ public class SocialMng : MonoBehaviour {
 
 	
 	private void displayBonusTime () {
-		if (iBonusRemainSeconds > 0) {
-			uilNextTimeLabel.text = "剩余"+iBonusRemainSeconds+"分"+iBonusRemainMinutes+"秒";
+		if (iBonusRemainMinutes > 0) {
+			uilNextTimeLabel.text = "剩余"+iBonusRemainMinutes+"分"+iBonusRemainSeconds+"秒";
 		}else {
-			uilNextTimeLabel.text = "剩余" + iBonusRemainMinutes + "秒";
+			uilNextTimeLabel.text = "剩余" + iBonusRemainSeconds + "秒";
 		}
 	}
 	
