@@ -45,10 +45,10 @@ public class SocialMng : MonoBehaviour {
 		long lNextAfterBinSec;
 		
 		lCurTick		= System.DateTime.Now.Ticks;
-		lCurBinSec		= lCurTick / 10000000;
-		// Ticks / 10,000,000 gives whole seconds since DateTime zero. With an interval of 3 the
-		// end is now + 10800 s. Readers multiply back by 10,000,000, so the sub-second part is
-		// lost.
+		lCurBinSec		= lCurTick / TimeSpan.TicksPerSecond;
+		// Ticks / TicksPerSecond gives whole seconds since DateTime zero. With an interval of 3
+		// the end is now + 10800 s. Readers multiply back by TicksPerSecond, so the sub-second
+		// part is lost.
 		lNextAfterBinSec	= lCurBinSec + 3600 * lBonusTimeInterval;
 		PlayerPrefs.SetString("BonusEndTime",lNextAfterBinSec.ToString());
 	}
@@ -61,7 +61,7 @@ public class SocialMng : MonoBehaviour {
 		
 		// The stored value is in seconds, so it is scaled back to ticks before being turned into a
 		// date.
-		lSerializGetBin	= Convert.ToInt64(PlayerPrefs.GetString("BonusEndTime"))*10000000;
+		lSerializGetBin	= Convert.ToInt64(PlayerPrefs.GetString("BonusEndTime"))*TimeSpan.TicksPerSecond;
 		endDataTime			= System.DateTime.FromBinary(lSerializGetBin);
 		sMsg				= endDataTime.ToString("yyyy/MM/dd HH:mm");
 		
@@ -253,20 +253,14 @@ public class SocialMng : MonoBehaviour {
 	//------------------------------------------
 	public void weCanSocial() {
 		
-		// 現在のバイナリ時間
-		long currentTime;
-		currentTime = System.DateTime.Now.Ticks;
-		
 		// 現在のＤＴ形式の時間
-		DateTime currentDataTime = new DateTime(currentTime);
+		DateTime currentDataTime = DateTime.Now;
 
 		// バイナリが登録されていたら
 		if (PlayerPrefs.HasKey("BonusEndTime")) {
 			
 			// バイナリ時間を入れて、ＤＴに復元　ｘ1000万倍
-			DateTime endDataTime = new DateTime(Convert.ToInt64(PlayerPrefs.GetString("BonusEndTime")) * 10000000);
-			
-			long endTime = endDataTime.ToBinary();
+			DateTime endDataTime = new DateTime(Convert.ToInt64(PlayerPrefs.GetString("BonusEndTime")) * TimeSpan.TicksPerSecond);
 			
 			//残り時間＋分を用意
 			TimeSpan minTime	= TimeSpan.FromMinutes(1);

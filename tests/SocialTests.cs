@@ -31,7 +31,7 @@ public class SocialTests {
 		Assert.Equal("BGM3_2", Play.Music());
 		Assert.Equal(0, PlayerPrefs.GetInt("PreBonusFlg"));
 		Assert.Equal(2, GamePropertyMng.iScreenNo);
-		long lLeft = System.Convert.ToInt64(PlayerPrefs.GetString("BonusEndTime")) - System.DateTime.Now.Ticks / 10000000;
+		long lLeft = System.Convert.ToInt64(PlayerPrefs.GetString("BonusEndTime")) - System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond;
 		Assert.InRange(lLeft, 3 * 3600 - 2, 3 * 3600);
 		Assert.False(goSocialBtn.GetComponent<BoxCollider>().enabled);
 		Assert.Equal("button_bg2_twitter_Now", Play.Sprite("SocialBtn"));
@@ -81,7 +81,7 @@ public class SocialTests {
 		Example.gcGm.bItemUseFlg = false;
 
 		System.DateTime dtEnd = System.DateTime.Now.AddMinutes(-2);
-		PlayerPrefs.SetString("BonusEndTime", (dtEnd.Ticks / 10000000).ToString());
+		PlayerPrefs.SetString("BonusEndTime", (dtEnd.Ticks / System.TimeSpan.TicksPerSecond).ToString());
 		Play.Do("tap SocialBtn", "wait 0.5", "send Manager nextBonusTimeDisplay");
 		Assert.Equal(dtEnd.ToString("yyyy/MM/dd HH:mm"), Play.Text("NextTime"));
 		Play.Do("send Manager weCanSocial");
