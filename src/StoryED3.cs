@@ -161,8 +161,7 @@ public class StoryED3 : StoryED {
 				// Tap 16 ends the text and starts the screen fade and the fade-out of the scene's
 				// own music at the same time.
 				StartCoroutine("scFade");
-				IEnumerator corotine = waitForUpDownSE("DOWN",goStoryED3BGM);
-				StartCoroutine(corotine);
+				StartCoroutine(waitForUpDownSE("DOWN",goStoryED3BGM));
 				break;
 			}
 		}

@@ -12,9 +12,7 @@ namespace MyLibrary_CSVLoad{
 		public static string[,] CSVLoad (TextAsset CsvText , bool DebugFlg=false){
 			
 			// csvファイルの内容を分割する
-			string[,] grid = SplitCsvGrid(CsvText.text);
-			
-			return grid;
+			return SplitCsvGrid(CsvText.text);
 
 		}
 		
