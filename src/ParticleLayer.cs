@@ -4,12 +4,12 @@ using UnityEngine;
 /// Particle layer.
 /// </summary>
 public class ParticleLayer : MonoBehaviour {
-	private const int DefaultrenderQueue = 3000;
+	private const int DefaultRenderQueue = 3000;
 	[HideInInspector]
 	public int	p_RenderQueue;
 	
 	/// <summary>
-	/// Layralaye と Indexのデフォルト化
+	/// Layer と Indexのデフォルト化
 	/// </summary>
 	private void Reset (){
 		// Unity calls Reset when the component is added or reset, which puts the queue back at
@@ -32,7 +32,7 @@ public class ParticleLayer : MonoBehaviour {
 		foreach(var p in psBackPs){
 			// sharedMaterial changes every renderer that uses this material, not just these
 			// children. 3000 is the base; layer 2 gives 3002.
-			p.renderer.sharedMaterial.renderQueue = DefaultrenderQueue + int_Layer;
+			p.renderer.sharedMaterial.renderQueue = DefaultRenderQueue + int_Layer;
 			Debug.Log("material.renderQueue=" + p.renderer.sharedMaterial.renderQueue);
 		}
 	}
