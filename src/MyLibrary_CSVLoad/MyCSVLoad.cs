@@ -23,11 +23,12 @@ namespace MyLibrary_CSVLoad{
 
 			// 列数を求める（全行から）
 			int cols = 0;
-			// The column count is the most cells on any line.
+			// The column count is the most cells on any line; each line is split once, here.
+			string[][] lineValues = new string[lines.Length][];
 			for (int j = 0; j < lines.Length; j++)
 			{
-				string[] lineValues = SplitCsvLine(lines[j]);
-				cols = Mathf.Max(cols, lineValues.Length);
+				lineValues[j] = SplitCsvLine(lines[j]);
+				cols = Mathf.Max(cols, lineValues[j].Length);
 			}
 			
 			// 全桁文字列配列宣言
@@ -36,7 +37,7 @@ namespace MyLibrary_CSVLoad{
 			for (int j = 0; j < lines.Length; j++)
 			{
 				// セルで区切る
-				string[] values = SplitCsvLine(lines[j]);
+				string[] values = lineValues[j];
 
 				for (int i = 0; i < values.Length; i++)
 				{
